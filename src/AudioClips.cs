@@ -1,0 +1,6 @@
+public enum AudioClips
+{
+    Bingo,
+    BadBingo,
+    Button_Tap
+}

@@ -1,0 +1,5 @@
+public static class Game
+{
+    public static int WildCardCoinPayout;
+    public static bool giveWildCardDoublePayout;
+}

@@ -1,0 +1,4 @@
+public static class PreferenceManager
+{
+    public static bool isSFXEnabled = true;
+}

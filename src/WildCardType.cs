@@ -1,0 +1,5 @@
+public enum WildCardType
+{
+    Coins,
+    DoublePayout
+}
