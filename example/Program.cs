@@ -23,7 +23,7 @@ while ((line = Console.ReadLine()) != null)
     {
         case null:
             continue;
-        case "wait" when argument == null || float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds):
+        case "wait" when argument == null || float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) && seconds >= 0f:
             Time.Advance(seconds);
             break;
         case "tap" when int.TryParse(argument, out int number):
