@@ -308,10 +308,10 @@ public class Card : MonoBehaviour
 
         currentBingoList = new List<CardCell>();
         // Test 4 corners bingo
-        if (myCells[0] == -1 && myCells[4] == -1 && myCells[12] == -1 && myCells[20] == -1 && myCells[24] == -1)
+        if (myCells[0] == -1 && myCells[4] == -1 && myCells[20] == -1 && myCells[24] == -1)
         {
             count++;
-            currentBingoList.Add(cells[0]); currentBingoList.Add(cells[4]); currentBingoList.Add(cells[12]); currentBingoList.Add(cells[20]); currentBingoList.Add(cells[24]);
+            currentBingoList.Add(cells[0]); currentBingoList.Add(cells[4]); currentBingoList.Add(cells[20]); currentBingoList.Add(cells[24]);
         }
 
         if (count >= 1)

@@ -187,7 +187,7 @@ public class GameTests
             new[] { 10, 11, 12, 13, 14 }, // a column
             new[] { 0, 6, 12, 18, 24 },
             new[] { 4, 8, 12, 16, 20 },
-            new[] { 0, 4, 12, 20, 24 },   // four corners with the centre
+            new[] { 0, 4, 20, 24 },       // four corners
         };
         foreach (int[] line in lines)
         {
