@@ -33,7 +33,7 @@ public class BallSpawner : MonoBehaviour
     private GameObject refToSecondBall;
     private GameObject refToThirdBall;
     private GameObject refToFourthBall;
-    private GameObject refToFifththBall;
+    private GameObject refToFifthBall;
     private GameObject refToSixthBall;
     private GameObject refToSeventhBall;
     private GameObject refToEighthBall;
@@ -182,9 +182,9 @@ public class BallSpawner : MonoBehaviour
             {
                 iTween.MoveTo(refToFourthBall, BallPosition5.position, 1f);
             }
-            if (refToFifththBall != null)
+            if (refToFifthBall != null)
             {
-                iTween.MoveTo(refToFifththBall, BallPosition6.position, 0.3f);
+                iTween.MoveTo(refToFifthBall, BallPosition6.position, 0.3f);
             }
             if (refToSixthBall != null)
             {
@@ -201,8 +201,8 @@ public class BallSpawner : MonoBehaviour
 
             refToEighthBall = refToSeventhBall;
             refToSeventhBall = refToSixthBall;
-            refToSixthBall = refToFifththBall;
-            refToFifththBall = refToFourthBall;
+            refToSixthBall = refToFifthBall;
+            refToFifthBall = refToFourthBall;
             refToFourthBall = refToThirdBall;
             refToThirdBall = refToSecondBall;
             refToSecondBall = refToFirstBall;
