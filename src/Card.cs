@@ -238,15 +238,13 @@ public class Card : MonoBehaviour
 
     int GetRandomUnusedCell()
     {
-        int ret = 0;
         List<CardCell> unticked = cells.FindAll((c) => c.ticked == false && c.hasBooster == false);
         if (unticked.Count == 0)
         {
             return -1;
         }
         var randomUnticked = unticked[UnityEngine.Random.Range(0, unticked.Count)];
-        ret = randomUnticked.myIndex;
-        return ret;
+        return randomUnticked.myIndex;
     }
 
     public bool IsBingo()
